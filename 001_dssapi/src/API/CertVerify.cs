@@ -1,0 +1,26 @@
+using ralmelia.API;
+
+namespace dss_api.API
+{
+	/// <summary>
+	/// Posts to the certificate validation endpoint and returns only the generic JSON response
+	/// fields.
+	/// </summary>
+	public class CertVerify : DssBaseApi
+	{
+		internal CertVerify(ISsApiSdkConfig config, CertVerifyReq certSignReq):base(config, certSignReq)
+		{
+		}
+
+		protected override string GetPath()
+		{
+			return "api/validateCert";
+		}
+
+		public override SsApiResp GetApiResp()
+		{
+			SsJsonResp jsonResp = new SsJsonResp(GetStrResp());
+			return jsonResp;
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using ralmelia.API;
+
+namespace dss_api.API
+{
+	/// <summary>
+	/// Uses the same endpoint as P1Verify; the P7 signMethod selects PKCS#7 checking.
+	/// </summary>
+	public class P7Verify : DssBaseApi
+	{
+		internal P7Verify(ISsApiSdkConfig config, P7VerifyReq p7SignReq):base(config, p7SignReq)
+		{
+		}
+
+		protected override string GetPath()
+		{
+			return "api/signVerify";
+		}
+
+		public override SsApiResp GetApiResp()
+		{
+			P7VerifyResp p7VerifyResp = new P7VerifyResp(GetStrResp());
+			return p7VerifyResp;
+		}
+	}
+}
