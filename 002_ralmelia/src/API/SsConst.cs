@@ -9,7 +9,7 @@ namespace ralmelia.API
     public enum P7Mode
     {
         Detach,
-        Attach
+        Normal
     }
 
     /// <summary>
@@ -17,8 +17,8 @@ namespace ralmelia.API
     /// </summary>
     public enum SignFormat
     {
-        P1,
-        P7
+        Pkcs1Base64,
+        P7Base64
     }
 
     public enum HashAlgo
