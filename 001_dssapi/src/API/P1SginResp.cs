@@ -10,7 +10,6 @@ namespace dss_api.API
 	{
 		public P1SginResp(string jsonStr):base(jsonStr)
 		{
-			// Key is "certData" with a capital D, unlike the P7 reply parser.
 			this.CertData = GetValueOrSetNull<string>(Jo, "certData");
 			this.CertSn = GetValueOrSetNull<string>(Jo, "certSN");
 			this.SignedData = GetValueOrSetNull<string>(Jo, "signedData");

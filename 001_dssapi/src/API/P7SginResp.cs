@@ -14,9 +14,7 @@ namespace dss_api.API
 			this.CertSubject = GetValueOrSetNull<string>(Jo, "certSubject");
 			this.CertSn = GetValueOrSetNull<string>(Jo, "certSN");
 			this.SignedData = GetValueOrSetNull<string>(Jo, "signedData");
-			// Key is lowercase "certdata" here, unlike "certData" in P1SginResp; JSON key lookup
-			// is case-sensitive.
-			this.CertData = GetValueOrSetNull<string>(Jo, "certdata");
+			this.CertData = GetValueOrSetNull<string>(Jo, "certData");
 			this.CertIssuer = GetValueOrSetNull<string>(Jo, "certIssuer");
 		}
 

@@ -1,0 +1,68 @@
+// Stand-in for the remote signing and timestamp service that the SDK talks to; it does the real
+// cryptography with BouncyCastle, on keys and certificates made in memory at start.
+using System;
+using System.Collections.Generic;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Configuration;
+
+namespace SignServer
+{
+    /// <summary>
+    /// A failure with the error code of the SDK's table (002_ralmelia/src/API/SsApiError.cs).
+    /// </summary>
+    public class Fault : Exception
+    {
+        public Fault(int code, string message) : base(message)
+        {
+            Code = code;
+        }
+
+        public int Code { get; }
+    }
+
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            BuildApp(args).Run();
+        }
+
+        /// <summary>
+        /// Builds the server from its command line: --urls, and --certs with the certCodes to issue.
+        /// </summary>
+        public static WebApplication BuildApp(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            var certCodes = (builder.Configuration["certs"] ?? "").Split(',',
+                StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var keys = new KeyStore(certCodes);
+            var app = builder.Build();
+            Dss.Map(app, keys);
+            return app;
+        }
+
+        /// <summary>
+        /// Runs a handler and answers its fields as JSON with errorCode 0, or a Fault's code and
+        /// message with the given HTTP status.
+        /// </summary>
+        public static IResult Json(Func<Dictionary<string, object>> handler, int faultStatus = 200)
+        {
+            try
+            {
+                var reply = handler();
+                reply["errorCode"] = 0;
+                reply["msg"] = "success";
+                return Results.Json(reply);
+            }
+            catch (Fault fault)
+            {
+                return Results.Json(new Dictionary<string, object>
+                {
+                    { "errorCode", fault.Code },
+                    { "msg", fault.Message }
+                }, statusCode: faultStatus);
+            }
+        }
+    }
+}
