@@ -49,9 +49,9 @@ namespace SignServer
         private static Dictionary<string, object> Sign(KeyStore keys, IFormCollection form)
         {
             var isPkcs1 = IsPkcs1(form);
-            var srcData = Encoding.UTF8.GetBytes(Required(form, "srcData"));
-            var certCode = Required(form, "certCode");
-            var withContent = isPkcs1 ? null : Required(form, "withContent");
+            var srcData = Encoding.UTF8.GetBytes(Program.Required(form, "srcData"));
+            var certCode = Program.Required(form, "certCode");
+            var withContent = isPkcs1 ? null : Program.Required(form, "withContent");
             var algorithm = SignatureAlgorithm(form);
             var signer = keys.Signer(form["asymAlgo"], certCode);
 
@@ -91,11 +91,11 @@ namespace SignServer
 
         private static Dictionary<string, object> VerifyPkcs1(KeyStore keys, IFormCollection form)
         {
-            var srcData = Encoding.UTF8.GetBytes(Required(form, "srcData"));
-            var signedData = Base64(Required(form, "signedData"), 10102);
+            var srcData = Encoding.UTF8.GetBytes(Program.Required(form, "srcData"));
+            var signedData = Base64(Program.Required(form, "signedData"), 10102);
             var algorithm = SignatureAlgorithm(form);
             var certificate = string.IsNullOrEmpty(form["certData"])
-                ? keys.Signer(form["asymAlgo"], Required(form, "certCode")).Certificate
+                ? keys.Signer(form["asymAlgo"], Program.Required(form, "certCode")).Certificate
                 : ParseCertificate(form["certData"]);
 
             bool verified;
@@ -125,8 +125,8 @@ namespace SignServer
         /// </summary>
         private static Dictionary<string, object> VerifyP7(KeyStore keys, IFormCollection form)
         {
-            keys.Root(Required(form, "asymAlgo"));
-            var encoded = Base64(Required(form, "signedData"), 10138);
+            keys.Root(Program.Required(form, "asymAlgo"));
+            var encoded = Base64(Program.Required(form, "signedData"), 10138);
             string srcData = form["srcData"];
             CmsSignedData signed;
             try
@@ -170,8 +170,8 @@ namespace SignServer
 
         private static Dictionary<string, object> ValidateCert(KeyStore keys, IFormCollection form)
         {
-            var root = keys.Root(Required(form, "asymAlgo"));
-            var certificate = ParseCertificate(Required(form, "certData"));
+            var root = keys.Root(Program.Required(form, "asymAlgo"));
+            var certificate = ParseCertificate(Program.Required(form, "certData"));
             try
             {
                 certificate.Verify(root.GetPublicKey());
@@ -194,7 +194,7 @@ namespace SignServer
         /// </summary>
         private static bool IsPkcs1(IFormCollection form)
         {
-            var signMethod = Required(form, "signMethod");
+            var signMethod = Program.Required(form, "signMethod");
             if (signMethod != "Pkcs1Base64" && signMethod != "P7Base64")
             {
                 throw new Fault(10131, "unsupported signMethod " + signMethod);
@@ -205,24 +205,13 @@ namespace SignServer
 
         private static string SignatureAlgorithm(IFormCollection form)
         {
-            var pair = (Required(form, "asymAlgo"), Required(form, "hashAlgo"));
+            var pair = (Program.Required(form, "asymAlgo"), Program.Required(form, "hashAlgo"));
             if (!SignatureAlgorithms.TryGetValue(pair, out var algorithm))
             {
                 throw new Fault(10102, "unsupported algorithm pair " + pair);
             }
 
             return algorithm;
-        }
-
-        private static string Required(IFormCollection form, string name)
-        {
-            string value = form[name];
-            if (string.IsNullOrEmpty(value))
-            {
-                throw new Fault(10101, "missing " + name);
-            }
-
-            return value;
         }
 
         private static byte[] Base64(string value, int faultCode)

@@ -28,8 +28,8 @@ namespace SignServer
     }
 
     /// <summary>
-    /// For each of RSA and SM2: a self-signed root, and a signing credential issued by it for every
-    /// certCode.
+    /// For each of RSA and SM2: a self-signed root, and issued by it a signing credential for every
+    /// certCode and a timestamp (TSA) credential.
     /// </summary>
     public class KeyStore
     {
@@ -43,6 +43,7 @@ namespace SignServer
 
         private readonly Dictionary<string, Credential> _roots = new Dictionary<string, Credential>();
         private readonly Dictionary<(string, string), Credential> _signers = new Dictionary<(string, string), Credential>();
+        private readonly Dictionary<string, Credential> _tsas = new Dictionary<string, Credential>();
         private long _serial;
 
         public KeyStore(IEnumerable<string> certCodes)
@@ -50,12 +51,14 @@ namespace SignServer
             foreach (var asymAlgo in CertSignatureAlgorithms.Keys)
             {
                 var rootKeys = NewKeyPair(asymAlgo);
-                var root = Issue(asymAlgo, "CN=Stand-in " + asymAlgo + " Root", rootKeys.Public, null, rootKeys.Private);
+                var root = Issue(asymAlgo, "CN=Stand-in " + asymAlgo + " Root", rootKeys.Public, null, rootKeys.Private, false);
                 _roots[asymAlgo] = new Credential(rootKeys.Private, root);
                 foreach (var certCode in certCodes)
                 {
-                    _signers[(asymAlgo, certCode)] = NewCredential(asymAlgo, "CN=" + certCode);
+                    _signers[(asymAlgo, certCode)] = NewCredential(asymAlgo, "CN=" + certCode, false);
                 }
+
+                _tsas[asymAlgo] = NewCredential(asymAlgo, "CN=Stand-in " + asymAlgo + " TSA", true);
             }
         }
 
@@ -83,14 +86,26 @@ namespace SignServer
             return signer;
         }
 
+        public Credential Tsa(string asymAlgo)
+        {
+            Root(asymAlgo);
+            return _tsas[asymAlgo];
+        }
+
+        public static string CertSignatureAlgorithm(string asymAlgo)
+        {
+            return CertSignatureAlgorithms[asymAlgo];
+        }
+
         /// <summary>
-        /// A new key with a certificate for it issued by the root of asymAlgo.
+        /// A new key with a certificate for it issued by the root of asymAlgo; a timestamping one
+        /// carries the critical extended key usage that RFC 3161 asks of a TSA certificate.
         /// </summary>
-        private Credential NewCredential(string asymAlgo, string subject)
+        private Credential NewCredential(string asymAlgo, string subject, bool timeStamping)
         {
             var keys = NewKeyPair(asymAlgo);
             var root = _roots[asymAlgo];
-            var certificate = Issue(asymAlgo, subject, keys.Public, root.Certificate, root.PrivateKey);
+            var certificate = Issue(asymAlgo, subject, keys.Public, root.Certificate, root.PrivateKey, timeStamping);
             return new Credential(keys.Private, certificate);
         }
 
@@ -109,7 +124,7 @@ namespace SignServer
         }
 
         private X509Certificate Issue(string asymAlgo, string subject, AsymmetricKeyParameter publicKey,
-            X509Certificate issuer, AsymmetricKeyParameter issuerKey)
+            X509Certificate issuer, AsymmetricKeyParameter issuerKey, bool timeStamping)
         {
             var generator = new X509V3CertificateGenerator();
             generator.SetSerialNumber(BigInteger.ValueOf(++_serial));
@@ -121,6 +136,12 @@ namespace SignServer
             if (issuer == null)
             {
                 generator.AddExtension(X509Extensions.BasicConstraints, true, new BasicConstraints(true));
+            }
+
+            if (timeStamping)
+            {
+                generator.AddExtension(X509Extensions.ExtendedKeyUsage, true,
+                    new ExtendedKeyUsage(KeyPurposeID.id_kp_timeStamping));
             }
 
             return generator.Generate(new Asn1SignatureFactory(CertSignatureAlgorithms[asymAlgo], issuerKey, Random));

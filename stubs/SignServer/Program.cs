@@ -2,9 +2,11 @@
 // cryptography with BouncyCastle, on keys and certificates made in memory at start.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.Primitives;
 
 namespace SignServer
 {
@@ -39,14 +41,15 @@ namespace SignServer
             var keys = new KeyStore(certCodes);
             var app = builder.Build();
             Dss.Map(app, keys);
+            Tss.Map(app, keys);
             return app;
         }
 
         /// <summary>
         /// Runs a handler and answers its fields as JSON with errorCode 0, or a Fault's code and
-        /// message with the given HTTP status.
+        /// message, with HTTP 200 either way.
         /// </summary>
-        public static IResult Json(Func<Dictionary<string, object>> handler, int faultStatus = 200)
+        public static IResult Json(Func<Dictionary<string, object>> handler)
         {
             try
             {
@@ -57,12 +60,46 @@ namespace SignServer
             }
             catch (Fault fault)
             {
-                return Results.Json(new Dictionary<string, object>
-                {
-                    { "errorCode", fault.Code },
-                    { "msg", fault.Message }
-                }, statusCode: faultStatus);
+                return FaultReply(fault, 200);
             }
+        }
+
+        /// <summary>
+        /// Runs a handler and answers its bytes, or a Fault's code and message as JSON with HTTP 400.
+        /// </summary>
+        public static IResult Bytes(Func<byte[]> handler, string contentType)
+        {
+            try
+            {
+                return Results.Bytes(handler(), contentType);
+            }
+            catch (Fault fault)
+            {
+                return FaultReply(fault, 400);
+            }
+        }
+
+        /// <summary>
+        /// The value of a form field or query parameter; a missing or empty one is refused.
+        /// </summary>
+        public static string Required(IEnumerable<KeyValuePair<string, StringValues>> fields, string name)
+        {
+            string value = fields.FirstOrDefault(field => field.Key == name).Value;
+            if (string.IsNullOrEmpty(value))
+            {
+                throw new Fault(10101, "missing " + name);
+            }
+
+            return value;
+        }
+
+        private static IResult FaultReply(Fault fault, int status)
+        {
+            return Results.Json(new Dictionary<string, object>
+            {
+                { "errorCode", fault.Code },
+                { "msg", fault.Message }
+            }, statusCode: status);
         }
     }
 }
