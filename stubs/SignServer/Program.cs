@@ -11,7 +11,7 @@ using Microsoft.Extensions.Primitives;
 namespace SignServer
 {
     /// <summary>
-    /// A failure with the error code of the SDK's table (002_ralmelia/src/API/SsApiError.cs).
+    /// A failure with the error code of the SDK's table (ralmelia/src/API/SsApiError.cs).
     /// </summary>
     public class Fault : Exception
     {
