@@ -25,10 +25,9 @@ namespace dss_api
 			
 			P7SignReq p7SignReq = new P7SignReq(signAlgo,hashAlgo, P7Mode.Normal, certCode, srcData);
 			P7Sign p7Sign = new P7Sign(_config, p7SignReq);
-			SsApiResp apiResp= p7Sign.GetApiResp();
 			// The "as" cast yields null rather than throwing if GetApiResp ever returns another
 			// response type.
-			return apiResp as P7SginResp;
+			return p7Sign.GetApiResp() as P7SginResp;
 		}
 
 

@@ -18,8 +18,7 @@ namespace dss_api.API
 
 		public override SsApiResp GetApiResp()
 		{
-			P1SginResp p1SginResp = new P1SginResp(GetStrResp());
-			return p1SginResp;
+			return new P1SginResp(GetStrResp());
 		}
 	}
 }

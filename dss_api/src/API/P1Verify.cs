@@ -19,8 +19,7 @@ namespace dss_api.API
 
 		public override SsApiResp GetApiResp()
 		{
-			SsJsonResp jsonResp = new SsJsonResp(GetStrResp());
-			return jsonResp;
+			return new SsJsonResp(GetStrResp());
 		}
 	}
 }

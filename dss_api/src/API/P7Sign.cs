@@ -22,9 +22,7 @@ namespace dss_api.API
 
 		public override SsApiResp GetApiResp()
 		{
-			
-			P7SginResp p7SginResp = new P7SginResp(GetStrResp());
-			return p7SginResp;
+			return new P7SginResp(GetStrResp());
 		}
 	}
 }

@@ -18,8 +18,7 @@ namespace dss_api.API
 
 		public override SsApiResp GetApiResp()
 		{
-			P7VerifyResp p7VerifyResp = new P7VerifyResp(GetStrResp());
-			return p7VerifyResp;
+			return new P7VerifyResp(GetStrResp());
 		}
 	}
 }

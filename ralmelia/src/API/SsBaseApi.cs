@@ -83,8 +83,7 @@ namespace ralmelia.API
             // Raw bytes take priority: when byteContent is set, the form map is ignored.
             if (byteContent != null)
             { 
-                string url  = uriBuilder.Uri.ToString();
-                resp  = _client.UploadData(url,"POST",byteContent);
+                resp  = _client.UploadData(uriBuilder.Uri.ToString(),"POST",byteContent);
             }
             else if (stringContentMap != null)
             {

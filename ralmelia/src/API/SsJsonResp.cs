@@ -9,8 +9,8 @@ namespace ralmelia.API
         {
             // Parse throws on text that is not a JSON object, such as an empty reply.
             Jo = JObject.Parse(jsonStr);
-            Msg = (string) JsonUtils.GetValueOrSetNull<string>(Jo, "msg");
-            ErrorCode = (int) JsonUtils.GetValueOrSetNull<int>(Jo, "errorCode");
+            Msg = JsonUtils.GetValueOrSetNull<string>(Jo, "msg");
+            ErrorCode = JsonUtils.GetValueOrSetNull<int>(Jo, "errorCode");
         }
 
 

@@ -106,9 +106,7 @@ namespace tss_api.API
 
         public override SsApiResp GetApiResp()
         {
-            var jsonStr = GetStrResp();
-
-            return new TsParseResponseReps(jsonStr);
+            return new TsParseResponseReps(GetStrResp());
         }
     }
 }

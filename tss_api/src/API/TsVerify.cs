@@ -55,9 +55,7 @@ namespace tss_api.API
 
         public override SsApiResp GetApiResp()
         {
-            var jsonStr = GetStrResp();
-
-            return new SsJsonResp(jsonStr);
+            return new SsJsonResp(GetStrResp());
         }
     }
 }
