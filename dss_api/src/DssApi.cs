@@ -65,8 +65,8 @@ namespace dss_api
 			// Null source data means the signed data must carry its own content, as produced by
 			// SOF_SignDataByP7.
 			P7VerifyReq p7VerifyReq = new P7VerifyReq(signAlgo,null, signedData);
-			P7Verify P7Verify = new P7Verify(_config, p7VerifyReq);
-			return P7Verify.GetApiResp() as P7VerifyResp;
+			P7Verify p7Verify = new P7Verify(_config, p7VerifyReq);
+			return p7Verify.GetApiResp() as P7VerifyResp;
 		}
 
 		public P7VerifyResp SOF_VerifyDetachSignedData(
@@ -76,8 +76,8 @@ namespace dss_api
 		{
 			// Detached signatures need the original srcData sent alongside to be verifiable.
 			P7VerifyReq p7VerifyReq = new P7VerifyReq(signAlgo,srcData, signedData);
-			P7Verify P7Verify = new P7Verify(_config, p7VerifyReq);
-			return P7Verify.GetApiResp() as P7VerifyResp;
+			P7Verify p7Verify = new P7Verify(_config, p7VerifyReq);
+			return p7Verify.GetApiResp() as P7VerifyResp;
 		}
 
 

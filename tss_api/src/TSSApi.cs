@@ -44,10 +44,10 @@ namespace tss_api
         /// </summary>
         public SsByteSteamResp SOF_CreateTimeStampResponseByContent(SignAlgo signAlgo, HashAlgo hashAlgo, byte[] data)
         {
-            var tsResponseReq = new TsResponseByContentReq(signAlgo, hashAlgo, data);
-            var tsResponse = new TsResponseByContent(_config, tsResponseReq);
+            var tsResponseByContentReq = new TsResponseByContentReq(signAlgo, hashAlgo, data);
+            var tsResponseByContent = new TsResponseByContent(_config, tsResponseByContentReq);
 
-            return tsResponse.GetApiResp() as SsByteSteamResp;
+            return tsResponseByContent.GetApiResp() as SsByteSteamResp;
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace dss_api.API
 	/// </summary>
 	public class CertVerify : DssBaseApi
 	{
-		internal CertVerify(ISsApiSdkConfig config, CertVerifyReq certSignReq):base(config, certSignReq)
+		internal CertVerify(ISsApiSdkConfig config, CertVerifyReq certVerifyReq):base(config, certVerifyReq)
 		{
 		}
 

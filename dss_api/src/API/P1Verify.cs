@@ -8,7 +8,7 @@ namespace dss_api.API
 	/// </summary>
 	public class P1Verify : DssBaseApi
 	{
-		internal P1Verify(ISsApiSdkConfig config, P1VerifyReq p1SignReq):base(config, p1SignReq)
+		internal P1Verify(ISsApiSdkConfig config, P1VerifyReq p1VerifyReq):base(config, p1VerifyReq)
 		{
 		}
 

@@ -7,7 +7,7 @@ namespace dss_api.API
 	/// </summary>
 	public class P7Verify : DssBaseApi
 	{
-		internal P7Verify(ISsApiSdkConfig config, P7VerifyReq p7SignReq):base(config, p7SignReq)
+		internal P7Verify(ISsApiSdkConfig config, P7VerifyReq p7VerifyReq):base(config, p7VerifyReq)
 		{
 		}
 

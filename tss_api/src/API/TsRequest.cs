@@ -49,7 +49,7 @@ namespace tss_api.API
     public class TsRequest : TssBaseApi
     {
 
-        internal TsRequest(ISsApiSdkConfig config, TsRequestReq certSignReq) : base(config, certSignReq)
+        internal TsRequest(ISsApiSdkConfig config, TsRequestReq tsRequestReq) : base(config, tsRequestReq)
         {
         }
 

@@ -46,7 +46,7 @@ namespace tss_api.API
     public class TsResponse : TssBaseApi
     {
 
-        internal TsResponse(ISsApiSdkConfig config, TsResponseReq certSignReq) : base(config, certSignReq)
+        internal TsResponse(ISsApiSdkConfig config, TsResponseReq tsResponseReq) : base(config, tsResponseReq)
         {
         }
 

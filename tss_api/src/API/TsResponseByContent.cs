@@ -53,7 +53,7 @@ namespace tss_api.API
     public class TsResponseByContent : TssBaseApi
     {
 
-        internal TsResponseByContent(ISsApiSdkConfig config, TsResponseByContentReq certSignReq) : base(config, certSignReq)
+        internal TsResponseByContent(ISsApiSdkConfig config, TsResponseByContentReq tsResponseByContentReq) : base(config, tsResponseByContentReq)
         {
         }
 

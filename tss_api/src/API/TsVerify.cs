@@ -44,7 +44,7 @@ namespace tss_api.API
     public class TsVerify : TssBaseApi
     {
 
-        internal TsVerify(ISsApiSdkConfig config, TsVerifyReq certSignReq) : base(config, certSignReq)
+        internal TsVerify(ISsApiSdkConfig config, TsVerifyReq tsVerifyReq) : base(config, tsVerifyReq)
         {
         }
 
